@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Threading.Tasks;
 
 namespace Solridex.BenchmarkKb {
     /// <summary>
@@ -50,4 +52,64 @@ namespace Solridex.BenchmarkKb {
 
     [ComVisible(true)]
     public delegate void NotifyEvent();
+
+    [ServiceContract]
+    public interface IBenchmarkService {
+        [OperationContract]
+        string Login(string username, string password, string integratorID, string integratorPassword);
+        [OperationContract]
+        string GetDictionary(string ticket);
+        [OperationContract]
+        string AssociateSearch(string ticket, int firstRecord, string[] criteria);
+    }
+
+    [ComVisible(true), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces(typeof(IBenchmarkKbEvents))]
+    public class BenchmarkKb : IBenchmarkKb {
+        static int loggedIn;
+        IBenchmarkService service;
+        string ticket, dictionaryFile;
+        Task<string> search;
+
+        public event NotifyEvent OnLoggedIn, OnUpdateReady;
+
+        public BenchmarkKb() {
+            string url = Properties.Settings.Default.BenchmarkEndpointURL;
+            Binding binding = new BasicHttpBinding(url.StartsWith("https") ? BasicHttpSecurityMode.Transport : BasicHttpSecurityMode.None);
+            service = new ChannelFactory<IBenchmarkService>(binding, url).CreateChannel();
+        }
+
+        public void Login(string username, string password, string integratorID, string integratorPassword) {
+            Logout();
+            ticket = service.Login(username, password, integratorID, integratorPassword);
+            loggedIn++;
+            OnLoggedIn?.Invoke();
+        }
+
+        public void UpdateDictionary() {
+            File.WriteAllText(dictionaryFile = dictionaryFile ?? Path.GetTempFileName(), service.GetDictionary(ticket));
+            OnUpdateReady?.Invoke();
+        }
+
+        public string GetDictionaryFile() => dictionaryFile;
+
+        public void Logout() {
+            if (IsLoggedIn) loggedIn--;
+            ticket = null;
+        }
+
+        public bool IsLoggedIn => ticket != null;
+        public bool IsAnyLoggedIn => loggedIn > 0;
+
+        public void Cleanup() {
+            if (dictionaryFile != null) File.Delete(dictionaryFile);
+        }
+
+        public string AssociateSearch(int firstRecord, string lastName, string firstName, string specialty, string city, string state, string zip) =>
+            service.AssociateSearch(ticket, firstRecord, new[] { lastName, firstName, specialty, city, state, zip });
+
+        public void AssociateSearchAsync(int firstRecord, string lastName, string firstName, string specialty, string city, string state, string zip) =>
+            search = Task.Run(() => AssociateSearch(firstRecord, lastName, firstName, specialty, city, state, zip));
+
+        public string GetAssociateSearchResults() => search?.Result;
+    }
 }
