@@ -7,7 +7,7 @@ using Solridex.BenchmarkKb.Properties;
 static class Example {
     static void Main(string[] args) {
         Settings.Default["BenchmarkEndpointURL"] = "http://localhost:8733/kb";
-        BenchmarkService.Open("http://localhost:8733/kb", File.ReadAllLines(args[0]));
+        BenchmarkService.Open(Settings.Default.BenchmarkEndpointURL, File.ReadAllLines(args[0]));
         var kb = new BenchmarkKb();
         kb.OnLoggedIn += () => Console.WriteLine(kb.IsLoggedIn);
         kb.OnUpdateReady += () => Console.WriteLine(File.ReadAllText(kb.GetDictionaryFile()));
